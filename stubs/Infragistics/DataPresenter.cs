@@ -15,8 +15,6 @@ namespace Infragistics.Windows.DataPresenter
 
         protected override DependencyObject GetContainerForItemOverride() => new DataRecordPresenter();
 
-        protected override bool IsItemItsOwnContainerOverride(object item) => item is DataRecordPresenter;
-
         protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
         {
             base.PrepareContainerForItemOverride(element, item);

@@ -189,14 +189,10 @@ namespace Infragistics.DragDrop
         private static void EndDrag()
         {
             UIElement element = pressed;
-            bool captured = dragging;
             pressed = null;
             target = null;
             dragging = false;
-            if (captured)
-            {
-                element.ReleaseMouseCapture();
-            }
+            element?.ReleaseMouseCapture();
         }
 
         /// <summary>

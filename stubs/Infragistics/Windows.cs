@@ -70,7 +70,12 @@ namespace Infragistics.Windows
             for (int i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
             {
                 DependencyObject child = VisualTreeHelper.GetChild(parent, i);
-                FrameworkElement found = (child as FrameworkElement)?.Name == name ? (FrameworkElement)child : GetDescendantFromName(child, name);
+                FrameworkElement element = child as FrameworkElement;
+                if (element != null && element.Name == name)
+                {
+                    return element;
+                }
+                FrameworkElement found = GetDescendantFromName(child, name);
                 if (found != null)
                 {
                     return found;
