@@ -147,7 +147,7 @@ namespace DragDrop
                 // Turn off alternate records highlighting
                 dgTable.FieldLayoutSettings.HighlightAlternateRecords = false;
 
-                currentIndex = dp.Record.Index;
+                currentIndex = dp.DataRecord.DataItemIndex;
             }
             else
             {
@@ -169,7 +169,7 @@ namespace DragDrop
         {
             dragOver = Infragistics.Windows.Utilities.GetAncestorFromType(e.DropTarget, typeof(DataRecordPresenter), false) as DataRecordPresenter;
 
-            overIndex = dragOver.Record.VisibleIndex;
+            overIndex = dragOver.DataRecord.DataItemIndex;
 			
             SetBorder();
         }

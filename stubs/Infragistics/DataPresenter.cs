@@ -47,8 +47,6 @@ namespace Infragistics.Windows.DataPresenter
         public object RecordContentArea => GetValue(RecordContentAreaProperty);
 
         public DataRecord DataRecord { get; internal set; }
-
-        public DataRecord Record => DataRecord;
     }
 
     public class DataRecord
@@ -68,8 +66,6 @@ namespace Infragistics.Windows.DataPresenter
         /// <summary>
         /// The item's current position in the grid's items, so it follows a move.
         /// </summary>
-        public int Index => owner.Items.IndexOf(DataItem);
-
-        public int VisibleIndex => Index;
+        public int DataItemIndex => owner.Items.IndexOf(DataItem);
     }
 }
