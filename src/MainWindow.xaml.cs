@@ -14,7 +14,7 @@ namespace DragDrop
     /// </summary>
     public partial class MainWindow : Window
     {
-        private DataRecordPresenter dp;
+        private DataRecordPresenter draggedRow;
 
         private DataRecordPresenter dragOver;
 
@@ -22,7 +22,7 @@ namespace DragDrop
 
         private int overIndex;
 
-        private Border b;
+        private Border dropHighlightBorder;
 
         public MainWindow()
         {
@@ -115,7 +115,7 @@ namespace DragDrop
             // Move item
             if (overIndex >= 0)
             {
-                Item item = dp.DataRecord.DataItem as Item;
+                Item item = draggedRow.DataRecord.DataItem as Item;
                 if (item != null)
                 {
                     // Removing first shifts later rows up by one, so inserting at overIndex lands
@@ -140,14 +140,14 @@ namespace DragDrop
         /// </summary>
         private void DragSource_DragStart(object sender, DragDropStartEventArgs e)
         {
-            dp = Infragistics.Windows.Utilities.GetAncestorFromType(e.DragSource, typeof(DataRecordPresenter), false) as DataRecordPresenter;
+            draggedRow = Infragistics.Windows.Utilities.GetAncestorFromType(e.DragSource, typeof(DataRecordPresenter), false) as DataRecordPresenter;
 
-            if (dp.DataRecord.IsDataRecord == true)
+            if (draggedRow.DataRecord.IsDataRecord == true)
             {
                 // Turn off alternate records highlighting
                 dgTable.FieldLayoutSettings.HighlightAlternateRecords = false;
 
-                currentIndex = dp.DataRecord.DataItemIndex;
+                currentIndex = draggedRow.DataRecord.DataItemIndex;
             }
             else
             {
@@ -177,8 +177,8 @@ namespace DragDrop
         private void DragSource_DragEnter(object sender, DragDropCancelEventArgs e)
         {
             // The name must match the Border in the row template in MainWindow.xaml; if it is not
-            // found, b is null and no line is shown.
-            b = Infragistics.Windows.Utilities.GetDescendantFromName(e.DropTarget, "DropHighlightBorder") as Border;
+            // found, dropHighlightBorder is null and no line is shown.
+            dropHighlightBorder = Infragistics.Windows.Utilities.GetDescendantFromName(e.DropTarget, "DropHighlightBorder") as Border;
 
             SetBorder();
         }
@@ -196,12 +196,12 @@ namespace DragDrop
             }
             else
             {
-                if (b != null)
+                if (dropHighlightBorder != null)
                 {
                     Color c = (Color)ColorConverter.ConvertFromString("#72FF0000");
 
-                    b.BorderBrush = new SolidColorBrush(c);
-                    b.BorderThickness = currentIndex < overIndex ? new Thickness(0, 0, 0, 5) : new Thickness(0, 5, 0, 0);
+                    dropHighlightBorder.BorderBrush = new SolidColorBrush(c);
+                    dropHighlightBorder.BorderThickness = currentIndex < overIndex ? new Thickness(0, 0, 0, 5) : new Thickness(0, 5, 0, 0);
                 }
             }
         }
@@ -211,9 +211,9 @@ namespace DragDrop
         /// </summary>
         private void ResetBorder()
         {
-            if (b != null)
+            if (dropHighlightBorder != null)
             {
-                b.BorderBrush = Brushes.Transparent;
+                dropHighlightBorder.BorderBrush = Brushes.Transparent;
             }
         }
 
