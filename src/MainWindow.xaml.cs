@@ -142,7 +142,7 @@ namespace DragDrop
         {
             draggedRow = Infragistics.Windows.Utilities.GetAncestorFromType(e.DragSource, typeof(DataRecordPresenter), false) as DataRecordPresenter;
 
-            if (draggedRow.DataRecord.IsDataRecord == true)
+            if (draggedRow.DataRecord.IsDataRecord)
             {
                 // Turn off alternate records highlighting
                 dgTable.FieldLayoutSettings.HighlightAlternateRecords = false;
@@ -198,9 +198,7 @@ namespace DragDrop
             {
                 if (dropHighlightBorder != null)
                 {
-                    Color c = (Color)ColorConverter.ConvertFromString("#72FF0000");
-
-                    dropHighlightBorder.BorderBrush = new SolidColorBrush(c);
+                    dropHighlightBorder.BorderBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#72FF0000"));
                     dropHighlightBorder.BorderThickness = currentIndex < overIndex ? new Thickness(0, 0, 0, 5) : new Thickness(0, 5, 0, 0);
                 }
             }
